@@ -142,16 +142,16 @@ public class CarShakeSpark : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stops at the first particle system that is still playing. Because of that, a hit while
-	/// sparks are active adds no new sparks from that point on.
+	/// Starts the first particle system that is not playing, and only that one.
 	/// </summary>
 	void CollisionParticles(Vector3 contactPoint){
 		for (int i = 0; i < contactSparkeList.Count; i++) {
 			if (contactSparkeList[i].isPlaying)
-				return;
+				continue;
 			contactSparkeList [i].transform.position = contactPoint;
 			contactSparkeList [i].enableEmission = true;
 			contactSparkeList [i].Play ();
+			return;
 		}
 
 	}

@@ -47,8 +47,7 @@ public class Cover : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Toggles the settings panel; OnCloseSetting hides it without clearing isSettingOpen, so the
-	/// next OnSetting call hides again.
+	/// Toggles the settings panel; OnCloseSetting hides it and clears isSettingOpen.
 	/// </summary>
 	public void OnSetting()
     {
@@ -64,6 +63,7 @@ public class Cover : MonoBehaviour {
 
 	public void OnCloseSetting()
     {
+		isSettingOpen = false;
 		UITween.HideTween ("Setting");
 	}
 

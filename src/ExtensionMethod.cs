@@ -40,7 +40,8 @@ public class SpecialOfferButton : SDKComponent
 
 /// <summary>
 /// Cycles between a hidden wait of waitTime seconds and a visible offer of showTime seconds.
-/// Deadlines are kept in PlayerPrefs as seconds counted from DayOfYear, so they survive restarts.
+/// Deadlines are kept in PlayerPrefs as seconds since DateTime.MinValue, so they survive restarts
+/// and the new year.
 /// </summary>
 public class SpecialOfferTime : MonoBehaviour
 {
@@ -74,11 +75,11 @@ public class SpecialOfferTime : MonoBehaviour
 
             PlayerPrefs.SetInt(SpecialOfferShowFlag, 0);
 
-            // Time is computed as DayOfYear*86400 + seconds of day. This value drops back at the
-            // new year, which makes stored deadlines look far in the future.
-            PlayerPrefs.SetString(lastRemainTime, (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + waitTime).ToString());
+            // Time is counted in seconds since DateTime.MinValue, a clock that does not restart
+            // each year.
+            PlayerPrefs.SetString(lastRemainTime, ((DateTime.Now - DateTime.MinValue).TotalSeconds + waitTime).ToString());
 
-            PlayerPrefs.SetString(futureTime_30min, (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString());
+            PlayerPrefs.SetString(futureTime_30min, ((DateTime.Now - DateTime.MinValue).TotalSeconds + showTime).ToString());
 
         }
 
@@ -105,7 +106,7 @@ public class SpecialOfferTime : MonoBehaviour
         if (CanUpdateTime())
         {
             hideSpecialOffer();
-            float time = (float)(_lastRemainTime - (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds));
+            float time = (float)(_lastRemainTime - ((DateTime.Now - DateTime.MinValue).TotalSeconds));
             if (remainShowTime != null)
             {
                 SetTime(remainShowTime, time);
@@ -118,16 +119,16 @@ public class SpecialOfferTime : MonoBehaviour
 
                 // The next wait deadline is set to showTime + waitTime from now, so the wait
                 // restarts only after the showing ends.
-                PlayerPrefs.SetString(lastRemainTime, (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + showTime + waitTime).ToString());
+                PlayerPrefs.SetString(lastRemainTime, ((DateTime.Now - DateTime.MinValue).TotalSeconds + showTime + waitTime).ToString());
                 _lastRemainTime = Double.Parse(PlayerPrefs.GetString(lastRemainTime));
 
-                PlayerPrefs.SetString(futureTime_30min, (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString());
+                PlayerPrefs.SetString(futureTime_30min, ((DateTime.Now - DateTime.MinValue).TotalSeconds + showTime).ToString());
             }
         }
         else
         {
             showSpecialOffer();
-            float time = (float)(Double.Parse(PlayerPrefs.GetString(futureTime_30min)) - (DateTime.Now.DayOfYear * 24 * 3600 + DateTime.Now.TimeOfDay.TotalSeconds));
+            float time = (float)(Double.Parse(PlayerPrefs.GetString(futureTime_30min)) - ((DateTime.Now - DateTime.MinValue).TotalSeconds));
             SetTime(remainTime, time);
             SetTime(remainTime2, time);
             if (time <= 0)

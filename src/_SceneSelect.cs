@@ -75,11 +75,11 @@ public class _SceneSelect : SDKComponent
         {
             sceneList[i].GetComponent<_SceneButton>().LoadData(keys[i]);
         }
-        // Random.Range with ints excludes the maximum, so only indices 0 to Count-2 are tried. At
-        // least one of them must be unlocked or this loop never ends.
+        // Random.Range with ints excludes the maximum, so Count covers every stage. At least one
+        // stage must be unlocked or this loop never ends.
         while (true)
         {
-            int randomIndex = UnityEngine.Random.Range(0, sceneList.Count - 1);
+            int randomIndex = UnityEngine.Random.Range(0, sceneList.Count);
             if (sceneList[randomIndex].GetComponent<_SceneButton>().data.isunlcok ==true)
             {
                 nowIndex = randomIndex;
@@ -313,7 +313,7 @@ public class _SceneSelect : SDKComponent
     }
     void GoShop()
     {
-		milaTor.Widget.wSingleton<milaTor.Widget.WidgetManager>.Instance.Push(milaTor.Widget.WidgetName.popShopInMenu, true);
+		eeGames.Widget.WidgetManager.Instance.Push(eeGames.Widget.WidgetName.popShopInMenu, true);
 
     }
 
