@@ -114,6 +114,12 @@ public static class Scenes {
 			levelSelect.levelList.Add (Fill (icon).gameObject);
 		}
 		levels.uitweenObjs = levelSelect.levelList.ToArray ();
+		select.FrontScale = Vector3.one;
+		select.LeftPosition = new Vector3 (-300, 0, 0);
+		select.LeftScale = select.RightScale = Vector3.one * 0.7f;
+		select.RightPosition = new Vector3 (300, 0, 0);
+		select.BackPosition = new Vector3 (0, 50, 0);
+		select.BackScale = Vector3.one * 0.5f;
 		select.buyUnlock = Obj ("buyUnlock");
 		select.WatchADsReward = Add<RewardWatchAdButton> ("WatchADsReward", select.buyUnlock.transform);
 		Fill (select);

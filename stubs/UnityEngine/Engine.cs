@@ -33,7 +33,6 @@ namespace UnityEngine {
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += seconds;
 			foreach (MonoBehaviour b in Live ())
 				if (!b.started && b.isActiveAndEnabled) {
 					b.started = true;
@@ -76,7 +75,7 @@ namespace UnityEngine {
 			destroys.Clear ();
 			invokes.Clear ();
 			coroutines.Clear ();
-			Time.time = Time.unscaledTime = 0f;
+			Time.time = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 		}
@@ -130,7 +129,6 @@ namespace UnityEngine {
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
 	}
