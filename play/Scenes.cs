@@ -66,12 +66,13 @@ public static class Scenes {
 
 	static void Garage () {
 		Garage garage = Add<Garage> ("Garage");
-		int cars = Main.Sington ().GetKeysBySchema ("Car").Count;
-		garage.toggles = new Toggle[cars];
-		for (int i = 0; i < cars; i++) {
+		List<string> cars = Main.Sington ().GetKeysBySchema ("Car");
+		garage.toggles = new Toggle[cars.Count];
+		for (int i = 0; i < cars.Count; i++) {
 			Toggle toggle = garage.toggles [i] = Add<Toggle> ("Toggle" + i, garage.transform);
 			toggle.isOn = false;
 			Obj ("lock", toggle.transform);
+			Add<Text> ("Label", toggle.transform).text = cars [i];
 			int index = i;
 			toggle.onValueChanged.AddListener (on => garage.OnCarIndex (index));
 		}
