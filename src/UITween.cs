@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 /// <summary>
-/// A named panel that shows by scaling up to one and hides by scaling down to zero, in unscaled
-/// time so that it works while the game is paused.
+/// A named panel that shows by scaling up to one and hides by scaling down to zero in 0.3 s of
+/// unscaled time, so that it works while the game is paused.
 /// </summary>
 public class UITween : MonoBehaviour {
 	public string tweenName;
-	public float duration = 0.3f;
 
 	static List<UITween> tweens = new List<UITween> ();
 
@@ -38,7 +37,7 @@ public class UITween : MonoBehaviour {
 
 	void To (Vector3 scale) {
 		DOTween.Kill (transform);
-		transform.DOScale (scale, duration).SetUpdate (true);
+		transform.DOScale (scale, 0.3f).SetUpdate (true);
 	}
 
 	public void SetHide () {
