@@ -163,7 +163,7 @@ namespace UnityEngine {
 			switch (Path.GetExtension (file)) {
 			case ".prefab":
 				GameObject prefab = new GameObject (name);
-				objects.Remove (prefab);
+				EngineLoop.objects.Remove (prefab);
 				return prefab;
 			case ".png":
 				return new Sprite { name = name };
@@ -171,8 +171,6 @@ namespace UnityEngine {
 				return new TextAsset (File.ReadAllText (file)) { name = name };
 			}
 		}
-
-		static List<GameObject> objects { get { return EngineLoop.objects; } }
 
 		public static T Load<T> (string path) where T : Object { return Load (path) as T; }
 	}
