@@ -38,29 +38,42 @@ public static class Program {
 	}
 
 	/// <summary>Calls Target.Method, as the tap or engine event would: Target names a component's
-	/// type or an object; arg is a number, true/false, a word, or an object's name.</summary>
+	/// type (the first one answers) or an object (each of its behaviours with the method answers, as
+	/// SendMessage does); arg is a number, true/false, a word, or an object's name.</summary>
 	static void Call (string command, string arg) {
 		int dot = command.LastIndexOf ('.');
 		string target = dot < 0 ? command : command.Substring (0, dot), name = command.Substring (dot + 1);
-		foreach (GameObject go in EngineLoop.Objects.OrderBy (g => !g.activeInHierarchy))
+		foreach (GameObject go in EngineLoop.Objects.OrderBy (g => !g.activeInHierarchy)) {
+			bool answered = false;
 			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour> ()) {
 				MethodInfo m = b.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 					.FirstOrDefault (x => x.Name == name && x.GetParameters ().Length == (arg == null ? 0 : 1));
 				if (m == null || go.name != target && b.GetType ().Name != target) continue;
 				try {
-					m.Invoke (b, arg == null ? null : new [] { Arg (arg, m.GetParameters () [0].ParameterType) });
+					m.Invoke (b, arg == null ? null : new [] { Arg (arg, m.GetParameters () [0].ParameterType, go) });
 				} catch (TargetInvocationException e) {
 					Console.WriteLine (e.InnerException);
 				}
-				return;
+				if (go.name != target) return;
+				answered = true;
 			}
+			if (answered) return;
+		}
 		Console.WriteLine ("Nothing here answers " + command);
 	}
 
-	static object Arg (string arg, Type type) {
+	/// <summary>An object's name gives that object, its component of the type, or (for a Collision)
+	/// its hit on the target: one contact at its position, the normal from it toward the target,
+	/// relativeVelocity its Rigidbody's velocity less the target's.</summary>
+	static object Arg (string arg, Type type, GameObject target) {
 		if (type == typeof (string)) return arg;
 		if (type.IsPrimitive) return Convert.ChangeType (arg, type, CultureInfo.InvariantCulture);
 		GameObject go = EngineLoop.Objects.First (g => g.name == arg);
-		return type == typeof (GameObject) ? go : go.GetComponent (type);
+		if (type != typeof (Collision)) return type == typeof (GameObject) ? go : go.GetComponent (type);
+		Rigidbody ours = target.GetComponent<Rigidbody> (), theirs = go.GetComponent<Rigidbody> ();
+		return new Collision {
+			contacts = new [] { new ContactPoint { point = go.transform.position, normal = (target.transform.position - go.transform.position).normalized } },
+			relativeVelocity = (theirs ? theirs.velocity : Vector3.zero) - (ours ? ours.velocity : Vector3.zero)
+		};
 	}
 }

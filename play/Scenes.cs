@@ -51,7 +51,7 @@ public static class Scenes {
 		cover.sound.onValueChanged.AddListener (cover.OnSound);
 		Add<BGMStayCtrl> ("BGM").MusicName = "Cover";
 		Tween ("Cover");
-		Tween ("Setting");
+		Tween ("Setting").SetHide ();
 	}
 
 	static ItemListCtrl List (string name, string notification, Transform parent) {
@@ -74,7 +74,12 @@ public static class Scenes {
 			Obj ("lock", toggle.transform);
 			Add<Text> ("Label", toggle.transform).text = cars [i];
 			int index = i;
-			toggle.onValueChanged.AddListener (on => garage.OnCarIndex (index));
+			// One toggle group: the one turned on turns the others off.
+			toggle.onValueChanged.AddListener (on => {
+				if (!on) return;
+				foreach (Toggle other in garage.toggles) if (other != toggle) other.isOn = false;
+				garage.OnCarIndex (index);
+			});
 		}
 		garage.paints = List ("Paints", "ChangeColor", garage.transform);
 		garage.wheels = List ("Wheels", "ChangeWheel", garage.transform);
@@ -84,7 +89,8 @@ public static class Scenes {
 		garage.upgradeButton = Add<ThreeStateButton> ("UpgradeTab", garage.transform);
 		Fill (garage);
 		foreach (string name in new [] { "BoardButton", "PaintButton", "WheelButton" }) Add<Image> (name);
-		foreach (string name in new [] { "CarLock", "UpgradeButton", "CarBanner", "PaintBanner", "WheelBanner", "UpgradeBanner", "BoardBanner" }) Tween (name);
+		foreach (string name in new [] { "CarLock", "UpgradeButton", "CarBanner", "PaintBanner", "WheelBanner", "UpgradeBanner" }) Tween (name);
+		Tween ("BoardBanner").SetHide ();
 		Coins ();
 		SpecialOfferTime offer = Add<SpecialOfferTime> ("SpecialOfferTime");
 		offer.special = Tween ("SpecialPanel").gameObject;
@@ -123,6 +129,10 @@ public static class Scenes {
 		select.BackScale = Vector3.one * 0.5f;
 		select.buyUnlock = Obj ("buyUnlock");
 		select.WatchADsReward = Add<RewardWatchAdButton> ("WatchADsReward", select.buyUnlock.transform);
+		select.coinObject = Obj ("coinObject", select.buyUnlock.transform);
+		select.needCoin = Add<Text> ("needCoin", select.coinObject.transform);
+		select.moneyObject = Obj ("moneyObject", select.buyUnlock.transform);
+		select.needMoney = Add<Text> ("needMoney", select.moneyObject.transform);
 		Fill (select);
 		Tween ("UnlockBuy");
 		Tween ("levelSelect");
@@ -159,6 +169,7 @@ public static class Scenes {
 		ui.speedInfo = Fill (Add<SpeedInfo> ("SpeedInfo", ui.transform));
 		ui._ctrlChoose = Add<CtrlChoose> ("Controls", ui.transform);
 		GameObject touch = Obj ("TouchButtons", ui._ctrlChoose.transform);
+		ui.controlButtonsRoot = touch.AddComponent<RectTransform> ();
 		ui._ctrlChoose.ctrls = new [] { touch };
 		Axis ("Left", "Horizontal", -1f, touch.transform);
 		Axis ("Right", "Horizontal", 1f, touch.transform);
@@ -205,6 +216,7 @@ public static class Scenes {
 		for (int i = 0; i < 4; i++) points [i].next = points [(i + 1) % 4];
 		AICar car = Add<AICar> ("AICar");
 		car.gameObject.AddComponent<Rigidbody> ();
+		car.gameObject.AddComponent<Collider> ();
 		car.transform.position = new Vector3 (10, 0, 30);
 		car.point = points [0];
 

@@ -49,6 +49,7 @@ public class BusParkMission : MonoBehaviour
     {
         if (!detect)
         {
+            if (AutomaticStop.trackItem != null) ParkOK(AutomaticStop.trackItem.gameObject);
             return;
         }
 

@@ -11,6 +11,15 @@ public class CarParkGameRule : MonoBehaviour {
 		singleton = this;
 	}
 
+	void Start () {
+		NotificationCenter.DefaultCenter.AddObserver (this, "BusPeopleGoInOver");
+	}
+
+	/// <summary>The last passenger is in: the level is won.</summary>
+	void BusPeopleGoInOver (NotificationCenter.Notification note) {
+		FindObjectOfType<CarParkUICtrl> ().OpenWin ();
+	}
+
 	void Update () {
 		time += Time.deltaTime;
 	}

@@ -43,6 +43,7 @@ public class CarParkUICtrl : MonoBehaviour {
     {
 
 		pause.SetActive(true);
+		Time.timeScale = 0f;
 
 		UITween.ShowTween("Pause");
 
@@ -58,6 +59,7 @@ public class CarParkUICtrl : MonoBehaviour {
 	public void ClosePause()
     {
 		if(_ctrlChoose) _ctrlChoose.Freash();
+		Time.timeScale = 1f;
 
 		UITween.HideTween("Pause");
 

@@ -1,5 +1,6 @@
 // Replacement for the MasterAudio package. There is no audio device here: a sound's name is written
-// to the log (not when the mixer volume is 0), and the playlist keeps its name and state.
+// to the log (not when the mixer volume is 0), and the playlist keeps its name and state; the music
+// follows MusicVolume, whose changes are written to the log.
 using UnityEngine;
 
 namespace DarkTonic.MasterAudio {
@@ -30,5 +31,5 @@ public class PlaylistController {
 /// <summary>Kept in PlayerPrefs; 1 until set.</summary>
 public static class PersistentAudioSettings {
 	public static float MixerVolume { get { return PlayerPrefs.GetFloat ("MixerVolume", 1f); } set { PlayerPrefs.SetFloat ("MixerVolume", value); } }
-	public static float MusicVolume { get { return PlayerPrefs.GetFloat ("MusicVolume", 1f); } set { PlayerPrefs.SetFloat ("MusicVolume", value); } }
+	public static float MusicVolume { get { return PlayerPrefs.GetFloat ("MusicVolume", 1f); } set { PlayerPrefs.SetFloat ("MusicVolume", value); Debug.Log ("Music volume: " + value); } }
 }

@@ -1,6 +1,8 @@
 // Replacement for the vehicle controller packages (RCC, RMC): the audio source helper, and the
-// motorcycle controller's control switch and speed. There is no driving model here.
+// motorcycle controller's control switch and speed, and a plain driving model in a few lines (no
+// physics solver): the touch axes set the Rigidbody's velocity along forward and turn it.
 using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
 
 public class RCCCreateAudioSource {
 	/// <summary>A child object with an AudioSource so set.</summary>
@@ -22,4 +24,16 @@ public class RMCRealisticMotorcycleController : MonoBehaviour {
 	public bool canControl = true;
 	/// <summary>km/h, from the Rigidbody.</summary>
 	public float Speed { get { return GetComponent<Rigidbody> ().velocity.magnitude * 3.6f; } }
+	/// <summary>m/s, reached after one second of full Vertical axis.</summary>
+	public float topSpeed = 15f;
+
+	/// <summary>While canControl, Vertical speeds it up or down along forward, and Horizontal turns
+	/// it (45 degrees a second) while it moves.</summary>
+	void FixedUpdate () {
+		if (!canControl) return;
+		Rigidbody body = GetComponent<Rigidbody> ();
+		float speed = Mathf.Clamp (Vector3.Dot (body.velocity, transform.forward) + CrossPlatformInputManager.GetAxis ("Vertical") * topSpeed * Time.deltaTime, -topSpeed, topSpeed);
+		if (speed != 0f) transform.eulerAngles += Vector3.up * CrossPlatformInputManager.GetAxis ("Horizontal") * 45f * Time.deltaTime;
+		body.velocity = transform.forward * speed;
+	}
 }

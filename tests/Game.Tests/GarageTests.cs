@@ -16,6 +16,16 @@ public class GarageTests : GameTest {
 	GameObject Lock (int car) { return garage.toggles [car].transform.FindChild ("lock").gameObject; }
 
 	[Fact]
+	public void TheCarTogglesAreOneGroup () {
+		Open ();
+		Program.Command ("Toggle1.set_isOn true");
+		Assert.False (garage.toggles [0].isOn);
+		Program.Command ("Toggle0.set_isOn true");
+		Assert.False (garage.toggles [1].isOn);
+		Assert.Equal (0, garage.nowCar);
+	}
+
+	[Fact]
 	public void BrowsingShowsEachCarsLockPricesAndStats () {
 		Open ();
 		Assert.False (garage.leftButton.activeSelf);

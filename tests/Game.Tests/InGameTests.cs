@@ -44,6 +44,52 @@ public class InGameTests : GameTest {
 	}
 
 	[Fact]
+	public void ThePauseStopsTheLevelClockUntilItCloses () {
+		CarParkUICtrl ui = InGame ();
+		float time = ui.gameRule.time;
+		Program.Command ("UI.OpenPause");
+		Run (2f);
+		Assert.Equal (time, ui.gameRule.time);
+		Program.Command ("UI.ClosePause");
+		Run (1f);
+		Assert.Equal (time + 1f, ui.gameRule.time, 3);
+	}
+
+	[Fact]
+	public void ParkingOnTheStopSendsThePassengersOffAndTheLastOneInOpensTheWin () {
+		CarParkUICtrl ui = InGame ();
+		DancePeople first = Get<BusParkMission> ("Mission").list [0];
+		Program.Command ("Stop.OnTriggerEnter Bus");
+		Run (1.1f);
+		Assert.True (first.walkToTarget);
+		Assert.False (ui.win.activeSelf);
+		Run (15f);
+		Assert.True (ui.win.activeSelf);
+		Assert.Null (Find<DancePeople> ());
+	}
+
+	[Fact]
+	public void TheGasAxisSpeedsTheBusUpUntilTheStopTakesItsControl () {
+		RMCRealisticMotorcycleController bus = InGame ().gameRule.userCar;
+		Program.Command ("Gas.OnPointerDown");
+		Run (0.5f);
+		float speed = bus.Speed;
+		Run (0.5f);
+		Assert.InRange (speed, 1f, bus.Speed - 1f);
+		Program.Command ("Stop.OnTriggerEnter Bus");
+		Run (2f);
+		Assert.Equal (0f, bus.Speed);
+	}
+
+	[Fact]
+	public void ACollisionCommandReachesEachBehaviourOfTheBus () {
+		InGame ();
+		string log = Log (() => Program.Command ("Bus.OnCollisionEnter AICar"));
+		Assert.Contains ("Shake", log);
+		Assert.Contains ("Sound: DefaultCarImpact", log);
+	}
+
+	[Fact]
 	public void WinShowsItsBonusesAndFailOpensOnlyOnce () {
 		CarParkUICtrl ui = InGame ();
 		ui.OpenWin ();
