@@ -26,7 +26,6 @@ public class InGameTests : GameTest {
 	[Fact]
 	public void PauseClosesOneSecondLaterWhilePausedButNotOverAQuickReopen () {
 		CarParkUICtrl ui = InGame ();
-		Time.timeScale = 0f;
 		ui.OpenPause ();
 		Run (0.4f);
 		Assert.Equal (1f, Scale ("Pause"));
