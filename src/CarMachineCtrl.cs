@@ -114,16 +114,16 @@ public class CarMachineCtrl : MonoBehaviour {
 
 	/// <summary>
 	/// Returns early when the light is already in the asked state, so nowLightState changes only on
-	/// a real toggle. Turning a light off still sets rightopen or twoopen.
+	/// a real toggle. Turning a light off leaves leftopen or none.
 	/// </summary>
 	void SetRightBreakLight(bool bol) {
 		if (bol==rightBackLight.activeInHierarchy) {
 			return;
 		}
 		rightBackLight.SetActive (bol);
-		// The state only moves toward rightopen or twoopen here. Nothing in this class resets it
-		// to none.
-		if (nowLightState != BreakLightState.leftopen) {
+		if (!bol) {
+			nowLightState = leftBackLight.activeInHierarchy ? BreakLightState.leftopen : BreakLightState.none;
+		} else if (nowLightState != BreakLightState.leftopen) {
 			nowLightState = BreakLightState.rightopen;
 		}else
 		{
@@ -132,15 +132,17 @@ public class CarMachineCtrl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Mirrors SetRightBreakLight. If the right side was last recorded, the state becomes twoopen,
-	/// whether the light was switched on or off.
+	/// Mirrors SetRightBreakLight. If the right side was last recorded, switching on makes the
+	/// state twoopen.
 	/// </summary>
 	void SetLeftBreakLight(bool bol) {
 		if (bol==leftBackLight.activeInHierarchy) {
 			return;
 		}
 		leftBackLight.SetActive (bol);
-		if (nowLightState != BreakLightState.rightopen) {
+		if (!bol) {
+			nowLightState = rightBackLight.activeInHierarchy ? BreakLightState.rightopen : BreakLightState.none;
+		} else if (nowLightState != BreakLightState.rightopen) {
 			nowLightState = BreakLightState.leftopen;
 		} else {
 			nowLightState = BreakLightState.twoopen;

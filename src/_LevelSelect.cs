@@ -31,6 +31,9 @@ public class _LevelSelect : MonoBehaviour {
 		//顺序放置
 		for (int i = 0; i < levelList.Count; i++)
 		{
+			levelList[i].SetActive(i < fliterLevelKeys.Count);
+			if (i >= fliterLevelKeys.Count)
+				continue;
             GameDataEditor.GDELevelDataData tempLevel;
             GameDataEditor.DictionaryExtensions.TryGetCustom(Main.Sington().GetGameDate(), fliterLevelKeys[i], out tempLevel);
             // The level number is the key with its first 5 characters removed, parsed as an

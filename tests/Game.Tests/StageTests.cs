@@ -103,6 +103,11 @@ public class StageTests : GameTest {
 		Assert.Equal (4, Icon (1).level);
 		Assert.Equal (6, Icon (3).level);
 		Assert.True (Icon (1).stars [2].enabled);
+		GDELevelDataData level;
+		Main.Sington ().GetGameDate ().TryGetCustom ("Level6", out level);
+		level.belongscene = "";
+		Get<_SceneButton> ("Scene2").OnClick ();
+		Assert.False (select.levelSelect.levelList [2].activeSelf);
 		Icon (2).OnClick ();
 		Run (1.2f);
 		Assert.Equal ("SceneSelect", SceneManager.GetActiveScene ().name);
