@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using GameDataEditor;
 using UnityEngine.UI;
 using eeGames.Widget;
-using MasterAudioUtil = global::MasterAudio;
+using DarkTonic.MasterAudio;
 using DG.Tweening;
 using System;
 using System.Linq;
@@ -161,12 +161,12 @@ public class Garage : SDKComponent {
 			GetNowCar ().isunlcok = true;
 			FreshCarUnlock ();
 			FreashPage ();
-			MasterAudioUtil.PlaySound ("Buy");
+			MasterAudio.PlaySound ("Buy");
             
 		} else {
 			cars [nowCar].nowLevel = 5;
 			FreashPage ();
-			MasterAudioUtil.PlaySound ("upgrade");
+			MasterAudio.PlaySound ("upgrade");
 		
             
 		}
@@ -199,14 +199,14 @@ public class Garage : SDKComponent {
     {
         GetNowCar().nowpaint = ((ItemBuyButton)note.sender).data;
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
-        MasterAudioUtil.PlaySound("Paint");
+        MasterAudio.PlaySound("Paint");
 	}
 
     void ChangeWheel(NotificationCenter.Notification note)
     {
         GetNowCar().nowwheel = ((ItemBuyButton)note.sender).data;
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
-        MasterAudioUtil.PlaySound("WheelUpdate");
+        MasterAudio.PlaySound("WheelUpdate");
     }
     /// <summary>
     /// Unlike paint and wheel, no board value is stored here; it only refreshes the model and plays
@@ -215,7 +215,7 @@ public class Garage : SDKComponent {
     void ChangeBoard(NotificationCenter.Notification note)
     {
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
-        MasterAudioUtil.PlaySound("WheelUpdate");
+        MasterAudio.PlaySound("WheelUpdate");
     }
 
     public GDECarData GetNowCar()
@@ -407,7 +407,7 @@ public class Garage : SDKComponent {
 	{
 		cars [nowCar].nowLevel = 5;
 		FreashPage ();
-		MasterAudioUtil.PlaySound ("upgrade");
+		MasterAudio.PlaySound ("upgrade");
 
 	}
 
@@ -426,7 +426,7 @@ public class Garage : SDKComponent {
             cars[nowCar].nowLevel++;
             FreashPage();
 
-            MasterAudioUtil.PlaySound("Buy");
+            MasterAudio.PlaySound("Buy");
 
         }
         else {
@@ -440,7 +440,7 @@ public class Garage : SDKComponent {
 		cars[nowCar].nowLevel++;
 		FreashPage();
 
-		MasterAudioUtil.PlaySound("upgrade");
+		MasterAudio.PlaySound("upgrade");
 
 	
 	}
@@ -458,7 +458,7 @@ public class Garage : SDKComponent {
             FreashPage();
             FreshCarUnlock();
 
-            MasterAudioUtil.PlaySound("Buy");
+            MasterAudio.PlaySound("Buy");
 
         }
         else
