@@ -330,7 +330,7 @@ public class Garage : SDKComponent {
             speedLevelFillImage.fillAmount = speedValuePercent;
         }
 
-        if (speedMaxLevel != false)
+        if (speedMaxLevel != null)
         {
             speedMaxLevel.value = speedMaxLevel1.value = speedMaxValuePercent;
         }
@@ -361,7 +361,7 @@ public class Garage : SDKComponent {
             }
         }
 
-        if (handlLevel != false)
+        if (handlLevel != null)
         {
             handlLevel.value = handlLevel1.value = handlePercent;
         }
@@ -369,7 +369,7 @@ public class Garage : SDKComponent {
         {
             handlLevelFillImage.fillAmount = handlePercent;
         }
-        if (handlMaxLevel != false)
+        if (handlMaxLevel != null)
         {
             handlMaxLevel.value = handlMaxLevel1.value = handleMaxPercent;
         }
