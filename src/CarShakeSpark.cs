@@ -72,12 +72,12 @@ public class CarShakeSpark : MonoBehaviour {
 		//如果是从下面撞击的话  减少力的作用
 		relativeVelocity *= (1 - Mathf.Abs (Vector3.Dot (transform.up, collision.contacts [0].normal)));
 		float cos = Mathf.Abs (Vector3.Dot (collision.contacts [0].normal, relativeVelocity.normalized));
-		// Despite the name, this is speed times |cos| between the normal and the velocity.
+		// The force is speed times |cos| between the normal and the velocity.
 		// Example: 10 m/s at cos 0.4 gives 4, which is under the threshold of 5, so there is no
 		// deformation.
-		float sqrDistance = relativeVelocity.magnitude*cos;
+		float collisionForce = relativeVelocity.magnitude*cos;
 
-		if (sqrDistance < minimumCollisionForce)
+		if (collisionForce < minimumCollisionForce)
 			return;
 		sleep = false;
 		// Converts the impact to the car's local space, scaled by damageMultiplier/50. At
