@@ -31,7 +31,7 @@ public class _SceneSelect : SDKComponent
         // ad.
         if (WatchADsReward!=null)
         {
-            WatchADsReward.finishWatchAdAction = SuccessFullyUpgradeCars;
+            WatchADsReward.finishWatchAdAction = SuccessFullyUnlockScene;
             WatchADsReward.availableActionButton = OnClickWatchVideo;
         }
     }
@@ -40,7 +40,7 @@ public class _SceneSelect : SDKComponent
     /// Ad reward: unlocks the front stage and makes it current. It then re-posts ChooseScene, so
     /// the panel switches from unlock options to the level list.
     /// </summary>
-    void SuccessFullyUpgradeCars()
+    void SuccessFullyUnlockScene()
     {
 
         nowButton.data.isunlcok = true;
