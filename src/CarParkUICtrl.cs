@@ -63,9 +63,9 @@ public class CarParkUICtrl : MonoBehaviour {
 
 		UITween.HideTween("Pause");
 
-		// Tagged "ClosePause" so OpenPause can cancel it; the one second delay lets the hide tween
-		// finish before the panel is switched off.
-		DOVirtual.DelayedCall(1f, delegate { pause.SetActive(false);},true).SetId("ClosePause");
+		// Tagged "ClosePause" so OpenPause can cancel it; the hideMenuDuration delay lets the hide
+		// tween finish before the panel is switched off.
+		DOVirtual.DelayedCall(hideMenuDuration, delegate { pause.SetActive(false);},true).SetId("ClosePause");
 	}
 
 	/// <summary>
