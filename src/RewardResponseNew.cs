@@ -56,8 +56,7 @@ public class RewardResponseNew : MonoBehaviour
             Debug.Log("playanimation2");
             for (int j = 0; j < moneyTweens.Length; j++)
             {
-                string name = moneyTweens[j].tweenName;
-                UITween.ShowTween(name);
+                UITween.ShowTween(moneyTweens[j].tweenName);
             }
         }
         //循环移动至金币顶部
@@ -128,10 +127,9 @@ public class RewardResponseNew : MonoBehaviour
                 for (int i = 0; i < desireTextList.Count; i++)
                 {
                     Text temptext = desireTextList[i];
-                    int num = int.Parse(temptext.text);
                     // Total counts each number plus multiPle, but only multiPle itself is added to
                     // the money below.
-                    total += num + multiPle;
+                    total += int.Parse(temptext.text) + multiPle;
                     if (isNeedAnimate)
                     {
                         DOVirtual.DelayedCall(0.5f, () => StartCoroutine(doAnim(temptext, multiPle, 1f)));
