@@ -72,24 +72,24 @@ public class AnimatorIKControl : MonoBehaviour
         }
     }
 
-    public void SetIkControlWeight(float targetHeigh)
+    public void SetIkControlWeight(float targetWeight)
     {
 
         for (int i = 0; i < iKConfigures.Count; i++)
         {
-            iKConfigures[i].weight = targetHeigh;
+            iKConfigures[i].weight = targetWeight;
         }
 
     }
 
-    public void SetTargetIkControlWeight(AvatarIKGoal targetIk, float targetHeigh)
+    public void SetTargetIkControlWeight(AvatarIKGoal targetIk, float targetWeight)
     {
         for (int i = 0; i < iKConfigures.Count; i++)
         {
             // Every entry sharing this goal is changed, not just the first.
             if (iKConfigures[i].targetIk == targetIk)
             {
-                iKConfigures[i].weight = targetHeigh;
+                iKConfigures[i].weight = targetWeight;
             }
         }
     }
