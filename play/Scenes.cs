@@ -1,4 +1,4 @@
-// The engine's part that the scene files would play: each scene's objects, with the first commit's
+// The engine's part that the scene files would play: each scene's objects, with the game's
 // components and the fields that the scene file would set. No scene files are written.
 using System.Collections.Generic;
 using System.Reflection;
